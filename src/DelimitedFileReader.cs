@@ -102,7 +102,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
 
                     // Reaching end of file with a quote still open is a format error; the message
                     // carries the partial cell text and its one-based cell number.
-                    string exceptionDescription = ErrorStringHelper.GetErrorDescription(mEngine, "NOT_ENDED_WITH_DOUBLE_QUOTE ", new object[] { cellValueInProcess, Convert.ToString(retValue.Count + 1, CultureInfo.CurrentCulture) });
+                    string exceptionDescription = ErrorStringHelper.GetErrorDescription(mEngine, "NOT_ENDED_WITH_DOUBLE_QUOTE", new object[] { cellValueInProcess, Convert.ToString(retValue.Count, CultureInfo.CurrentCulture) });
                     throw new InvalidDataException(exceptionDescription);
                 }
 

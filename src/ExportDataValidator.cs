@@ -231,7 +231,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 }
 
                 //Verifies that the array of property being exported is not of object references
-                if (loaderObject.PropertyObject.Type.ValueType == PropertyValueTypes.PropValType_Container
+                if (loaderObject.PropertyObject.Type.ValueType == PropertyValueTypes.PropValType_Array
                     && loaderObject.PropertyObject.Type.ElementType.ValueType == PropertyValueTypes.PropValType_Reference)
                 {
                     string errorLocation = ExportDataHelper.GetLoacationInformationForPropertyLoaderObjectData(newPropertyLoaderObjectData);
@@ -279,6 +279,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 {
                     SequenceLoader sequenceLoader = propertyLoaderGroup.SequenceLoaders[sequenceLoaderIndex];
                     propertyLoaderObjectData.SequenceLoader = sequenceLoader;
+                    propertyLoaderObjectData.StepLoader = null;
 
                     //Locals
                     propertyLoaderObjectData.Category = Category.Local;
@@ -334,8 +335,8 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 lookupValue = lookupValue + loaderObject.LookupString;
 
                 string sequenceName = parentPropertyLoaderObjectData.SequenceLoader.Sequence.Name;
-                // Non-step categories use an empty StepId. A stale StepLoader left from an earlier
-                // sequence would give a non-empty id here, which changes which entries match.
+                // Non-step categories use an empty StepId, since the step loader is cleared for
+                // each sequence.
                 string uniqueStepId = null != parentPropertyLoaderObjectData.StepLoader ? parentPropertyLoaderObjectData.StepLoader.UniqueStepId : "";
                 Category category = parentPropertyLoaderObjectData.Category;
                 PropertyObject propertyObject = loaderObject.PropertyObject;
@@ -388,7 +389,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 // Values are compared only for scalar types. Containers and arrays pass once their
                 // value types agree, and their members are checked as separate entries.
                 if (exportedSequenceInfo.Object.Type.ValueType == PropertyValueTypes.PropValType_Boolean || exportedSequenceInfo.Object.Type.ValueType == PropertyValueTypes.PropValType_Number ||
-                   exportedSequenceInfo.Object.Type.ValueType == PropertyValueTypes.PropValType_String || exportedSequenceInfo.Object.Type.ValueType == PropertyValueTypes.PropValType_Enum)
+                   exportedSequenceInfo.Object.Type.ValueType == PropertyValueTypes.PropValType_String || exportedSequenceInfo.Object.Type.ValueType == PropertyValueTypes.PropValType_Enumeration)
                 {
                     // Both sides are formatted with the same option flags, so the ordinal
                     // comparison below is exact. For example, two numbers that print the same

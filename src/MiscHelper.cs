@@ -60,10 +60,8 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
             // The check ignores case, so ".CSV" is accepted where ".csv" is required.
             if (!(MiscUtil.StringEqualsIgnoreCase(extension, requiredFileExtension)))
             {
-                // The arguments are passed as extension then path, and the resource string decides
-                // where each appears.
                 string message = ErrorStringHelper.GetErrorDescription(engine, "INVALID_FILE_EXTENSION",
-                    requiredFileExtension, filePath);
+                    filePath, requiredFileExtension);
                 throw new InvalidDataException(message);
             }
         }

@@ -96,6 +96,8 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
             // The column header must follow the start marker so that the group's columns are
             // defined before the data rows.
             propertyLoaderGroupData.AddLast(GetColHeader());
+            mCurrentCategory = Category.SequenceFileAttribute;
+            mCurrentCategoryVal = CalculateCategoryVal();
             var sequenceFileLoaderAttributes = GetContentForLoaderObjects(propertyLoaderGroup.SequenceFileAttributeLoaders);
             AppendLinkedList(propertyLoaderGroupData, sequenceFileLoaderAttributes);
             var sequenceLoaders = GetContentForSequenceLoaders(propertyLoaderGroup.SequenceLoaders);
@@ -132,7 +134,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
             mCurrentSequenceLoader = sequenceLoader;
             // Sequence attributes are marked with the attribute category so their rows read
             // "{Attributes}".
-            mCurrentCategory = Category.SequenceFileAttribute;
+            mCurrentCategory = Category.SequenceAttribute;
             mCurrentCategoryVal = CalculateCategoryVal();
             var sequenceLoaderAttributeData = GetContentForLoaderObjects(sequenceLoader.AttributeLoaders);
             AppendLinkedList(seqLoaderData, sequenceLoaderAttributeData);
@@ -1046,7 +1048,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                         // lines are not emitted.
                         if (currentLoaderObject.LoaderObjects.ExistsLookup(arrayElementSubPropertyNameAndType[propertyIndex].Item1))
                         {
-                            var currentLoaderObjectValue = currentLoaderObject.LoaderObjects[arrayElementSubPropertyNameAndType[propertyIndex].Item1].PropertyObject;
+                            var currentLoaderObjectValue = currentLoaderObject.LoaderObjects.GetItemByLookup(arrayElementSubPropertyNameAndType[propertyIndex].Item1).PropertyObject;
                             if (currentLoaderObjectValue != null)
                             {
                                 var currentLoaderObjValueType = currentLoaderObjectValue.Type.ValueType;
@@ -1506,11 +1508,11 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 // The numeric fallback reads the value in its own representation, so 64-bit enums
                 // keep full precision. Other representations go through a double. Invariant
                 // culture keeps '.' as the decimal separator.
-                if (enumRepresentation == PropertyRepresentations.PropRep_I64)
+                if (enumRepresentation == PropertyRepresentations.PropRepresentation_SLongLong)
                 {
                     valueString = Convert.ToString(currentEnumPropertyLoaderObject.GetValInteger64("", (int)PropertyOptions.PropOption_AllowCoercion), CultureInfo.InvariantCulture);
                 }
-                else if (enumRepresentation == PropertyRepresentations.PropRep_U64)
+                else if (enumRepresentation == PropertyRepresentations.PropRepresentation_ULongLong)
                 {
                     valueString = Convert.ToString(currentEnumPropertyLoaderObject.GetValUnsignedInteger64("", (int)PropertyOptions.PropOption_AllowCoercion), CultureInfo.InvariantCulture);
                 }
@@ -1633,7 +1635,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                     categoryVal = mCurrentStepLoader.UniqueStepId;
                     break;
                 case Category.SequenceFileAttribute:
-                case Category.Attribute:
+                case Category.SequenceAttribute:
                     categoryVal = "{Attributes}";
                     break;
             }
@@ -1693,7 +1695,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
 
         private static string GetGroupEndMarker()
         {
-            return "<PropertyGroup>";
+            return "</PropertyGroup>";
         }
 
         /// <summary>
