@@ -192,13 +192,14 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                         {
                             // Whitespace outside quotes after cell text is kept only if more
                             // non-blank text follows before the delimiter, so trailing blanks are
-                            // trimmed. For "a  b  ,c" the first cell is "a  b".
+                            // trimmed. For "a  b  ,c" the first cell is "a  b". The run stops at
+                            // the delimiter, which may itself be white space such as a tab.
                             string whiteSpace = new string(line[i], 1);
                             int j = i + 1;
                             char processchar = ' ';
                             for (; j < lineLength; j++)
                             {
-                                if (char.IsWhiteSpace(line[j]))
+                                if (char.IsWhiteSpace(line[j]) && line[j] != Delimiter)
                                 {
                                     whiteSpace += line[j].ToString();
                                 }

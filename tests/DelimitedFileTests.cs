@@ -68,6 +68,17 @@ public class DelimitedFileTests : IDisposable
         }
     }
 
+    [Fact]
+    public void ReadLine_TabDelimited_BlankBeforeTabEndsTheCell()
+    {
+        string path = WriteFile("Gain \t2.5\tLabel\t x ");
+
+        using (var reader = new DelimitedFileReader(HostEngine, path) { Delimiter = '\t' })
+        {
+            Assert.Equal(new[] { "Gain", "2.5", "Label", "x" }, reader.ReadLine());
+        }
+    }
+
     [Theory]
     [InlineData("x,ab\"c", "Cell 2 holds a double quote inside unquoted text.")]
     [InlineData("\"ab\"c", "Cell 1 holds text after its closing double quote. Double quotes inside a quoted cell must be doubled.")]
