@@ -113,7 +113,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
             {
                 // Quoting is needed for line breaks, delimiters, escape chars, and leading or
                 // trailing whitespace, which the reader would otherwise trim.
-                if (text.Contains(Environment.NewLine) || text.Contains(Delimiter) || text.Contains(EscapeChar) || text.Length != text.Trim().Length)
+                if (text.IndexOfAny(new[] { '\r', '\n' }) >= 0 || text.Contains(Delimiter) || text.Contains(EscapeChar) || text.Length != text.Trim().Length)
                 {
                     needEscape = true;
                 }

@@ -109,7 +109,7 @@ public class DelimitedFileTests : IDisposable
         string path = Path.Combine(mFolder, "new", "out.csv");
         var rows = new LinkedList<List<string>>();
         rows.AddLast(new List<string> { "a,b", "say \"hi\"", " pad ", "plain", "" });
-        rows.AddLast(new List<string> { "two" + Environment.NewLine + "lines" });
+        rows.AddLast(new List<string> { "two" + Environment.NewLine + "lines", "lf\nonly", "cr\ronly" });
 
         new DelimitedFileWriter(path, false).WriteLines(rows);
 
