@@ -17,7 +17,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
         /// </summary>
         /// <param name="propertyLoaderObjectData"></param>
         /// <returns></returns>
-        internal static string GetLoacationInformationForPropertyLoaderObjectData(PropertyLoaderObjectData propertyLoaderObjectData)
+        internal static string GetLocationInformationForPropertyLoaderObjectData(PropertyLoaderObjectData propertyLoaderObjectData)
         {
             // Categories not listed below leave this empty, so the result then starts with the
             // lookup part alone.

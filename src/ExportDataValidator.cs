@@ -217,7 +217,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 {
                     // The location is built before this object's own lookup is appended to
                     // ParentPropertyLookupVal, so the helper adds the LookupString itself.
-                    string errorLocation = ExportDataHelper.GetLoacationInformationForPropertyLoaderObjectData(newPropertyLoaderObjectData);
+                    string errorLocation = ExportDataHelper.GetLocationInformationForPropertyLoaderObjectData(newPropertyLoaderObjectData);
                     string errorMessage = ErrorStringHelper.GetErrorDescription(this.mPropertyLoaderContext.Engine, "PROP_OBJ_DOES_NOT_EXISTS", errorLocation);
                     throw new InvalidDataException(errorMessage);
                 }
@@ -225,7 +225,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 //Verifies that the property being exported is not a reference
                 if (loaderObject.PropertyObject.Type.ValueType == PropertyValueTypes.PropValType_Reference)
                 {
-                    string errorLocation = ExportDataHelper.GetLoacationInformationForPropertyLoaderObjectData(newPropertyLoaderObjectData);
+                    string errorLocation = ExportDataHelper.GetLocationInformationForPropertyLoaderObjectData(newPropertyLoaderObjectData);
                     string errorMessage = ErrorStringHelper.GetErrorDescription(this.mPropertyLoaderContext.Engine, "OBJ_REF_TO_EXPORT", errorLocation);
                     throw new InvalidDataException(errorMessage);
                 }
@@ -234,7 +234,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 if (loaderObject.PropertyObject.Type.ValueType == PropertyValueTypes.PropValType_Array
                     && loaderObject.PropertyObject.Type.ElementType.ValueType == PropertyValueTypes.PropValType_Reference)
                 {
-                    string errorLocation = ExportDataHelper.GetLoacationInformationForPropertyLoaderObjectData(newPropertyLoaderObjectData);
+                    string errorLocation = ExportDataHelper.GetLocationInformationForPropertyLoaderObjectData(newPropertyLoaderObjectData);
                     string errorMessage = ErrorStringHelper.GetErrorDescription(this.mPropertyLoaderContext.Engine, "OBJ_REF_ARR_TO_EXPORT", errorLocation);
                     throw new InvalidDataException(errorMessage);
                 }

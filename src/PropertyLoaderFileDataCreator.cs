@@ -824,13 +824,13 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 }
                 arrayData.Add(new CellData(currentPropertyLookupVal + currentLoaderObject.LookupString, CellDataType.String));
 
-                var arrayElemenetType = loaderObjectProperty.Type.ElementType.ValueType;
-                if (arrayElemenetType == PropertyValueTypes.PropValType_Enumeration)
+                var arrayElementType = loaderObjectProperty.Type.ElementType.ValueType;
+                if (arrayElementType == PropertyValueTypes.PropValType_Enumeration)
                 {
                     CellData enumerationPropertyValue = GetCellDataForEnumPropertyObject(currentLoaderObject);
                     arrayData.Add(enumerationPropertyValue);
                 }
-                else if (arrayElemenetType != PropertyValueTypes.PropValType_Number)
+                else if (arrayElementType != PropertyValueTypes.PropValType_Number)
                 {
                     arrayData.Add(new CellData(currentLoaderObjectProperty.GetValString("", (int)PropertyOptions.PropOption_AllowCoercion), GetCellDataTypeForPropertyObject(loaderObjectProperty.Type.ElementType.ValueType)));
                 }
@@ -1559,11 +1559,11 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
         {
             LinkedList<List<CellData>> comments = new LinkedList<List<CellData>>();
             // Each comment line becomes a single-cell row.
-            List<string> commetLines = new List<string>(commentVal.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
-            var commentLinesCount = commetLines.Count;
+            List<string> commentLines = new List<string>(commentVal.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
+            var commentLinesCount = commentLines.Count;
             for (int commentLineIndex = 0; commentLineIndex < commentLinesCount; commentLineIndex++)
             {
-                var currentLine = commetLines[commentLineIndex];
+                var currentLine = commentLines[commentLineIndex];
                 List<CellData> currentCommentRow = new List<CellData>();
                 currentCommentRow.Add(new CellData(currentLine, CellDataType.String));
                 comments.AddLast(currentCommentRow);
@@ -1577,10 +1577,10 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
         private static List<CellData> GetLineCommentsForLoaderObject(LoaderObject loaderObject)
         {
             List<CellData> comments = new List<CellData>();
-            var userobject = loaderObject.UserObject as UserObjectForLoaderObject;
-            if (userobject != null && userobject.LineComments != null)
+            var userObject = loaderObject.UserObject as UserObjectForLoaderObject;
+            if (userObject != null && userObject.LineComments != null)
             {
-                foreach (var lineComment in userobject.LineComments)
+                foreach (var lineComment in userObject.LineComments)
                 {
                     comments.Add(new CellData(lineComment, CellDataType.String));
                 }
@@ -1593,10 +1593,10 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
         private static LinkedList<List<CellData>> GetHeaderCommentsForLoaderObject(LoaderObject loaderObject)
         {
             LinkedList<List<CellData>> comments = new LinkedList<List<CellData>>();
-            var userobject = loaderObject.UserObject as UserObjectForLoaderObject;
-            if (userobject != null && userobject.HeaderComments != null)
+            var userObject = loaderObject.UserObject as UserObjectForLoaderObject;
+            if (userObject != null && userObject.HeaderComments != null)
             {
-                foreach (var headerComment in userobject.HeaderComments)
+                foreach (var headerComment in userObject.HeaderComments)
                 {
                     comments.AddLast(new List<CellData>() { new CellData(headerComment, CellDataType.String) });
                 }
