@@ -327,8 +327,8 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
         private static bool DoesAllPropertyLoaderObjectsHasAliasName(LoaderObjects loaderObjects, PropertyLoaderObjectData propertyLoaderObjectData)
         {
             bool containsAlias = true;
-            int LoaderObjectCount = loaderObjects.Count;
-            for (int index = 0; index < LoaderObjectCount; index++)
+            int loaderObjectCount = loaderObjects.Count;
+            for (int index = 0; index < loaderObjectCount; index++)
             {
                 LoaderObject loaderObject = loaderObjects[index];
                 bool containsAliasForPropertyObject = false;

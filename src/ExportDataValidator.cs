@@ -203,8 +203,8 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
         {
             // An empty collection returns at once, which also ends the recursion at leaf loader
             // objects.
-            int LoaderObjectCount = loaderObjects.Count;
-            for (int index = 0; index < LoaderObjectCount; index++)
+            int loaderObjectCount = loaderObjects.Count;
+            for (int index = 0; index < loaderObjectCount; index++)
             {
                 LoaderObject loaderObject = loaderObjects[index];
                 // Each child gets a copy of the parent data, so lookup text appended for one
@@ -318,8 +318,8 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
         /// <param name="parentPropertyLoaderObjectData"></param>
         private void VerifyNoConflictsExistsForPropertyLoaderObjects(LoaderObjects loaderObjects, PropertyLoaderGroup propertyLoaderGroup, PropertyLoaderObjectData parentPropertyLoaderObjectData)
         {
-            int LoaderObjectCount = loaderObjects.Count;
-            for (int index = 0; index < LoaderObjectCount; index++)
+            int loaderObjectCount = loaderObjects.Count;
+            for (int index = 0; index < loaderObjectCount; index++)
             {
                 LoaderObject loaderObject = loaderObjects[index];
 

@@ -520,8 +520,8 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
             string currentPropertyLookupVal = propertyLoaderObjectData.ParentPropertyLookupVal;
             // A container reached by array index already holds its brackets in the lookup. No dot
             // goes before it, so "Arr" becomes "Arr[0]" and not "Arr.[0]".
-            bool IsArrayView = loaderObject.LookupString.StartsWith("[", true, CultureInfo.InvariantCulture);
-            if (!string.IsNullOrEmpty(currentPropertyLookupVal) && !IsArrayView)
+            bool isArrayView = loaderObject.LookupString.StartsWith("[", true, CultureInfo.InvariantCulture);
+            if (!string.IsNullOrEmpty(currentPropertyLookupVal) && !isArrayView)
             {
                 currentPropertyLookupVal += ".";
             }
@@ -1041,7 +1041,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                     //check is any property present inside current loader object of type string, number or boolean
                     //Export only those loader object which has atleast one property of these type
                     var numSubProperties = arrayElementSubPropertyNameAndType.Count;
-                    bool ContainsPropertyOfMatchingType = false;
+                    bool containsPropertyOfMatchingType = false;
                     for (int propertyIndex = 0; propertyIndex < numSubProperties; propertyIndex++)
                     {
                         // Elements with none of the column sub-properties get no row, so empty
@@ -1057,13 +1057,13 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                                     currentLoaderObjValueType == PropertyValueTypes.PropValType_Number ||
                                     currentLoaderObjValueType == PropertyValueTypes.PropValType_Enumeration)
                                 {
-                                    ContainsPropertyOfMatchingType = true;
+                                    containsPropertyOfMatchingType = true;
                                     break;
                                 }
                             }
                         }
                     }
-                    if (!ContainsPropertyOfMatchingType)
+                    if (!containsPropertyOfMatchingType)
                     {
                         continue;
                     }
@@ -1442,19 +1442,19 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 }
                 for (int arrayElementIndex = 0; arrayElementIndex < totalArrayUnderArrayOfContainerCount; arrayElementIndex++)
                 {
-                    LoaderObject ArrayElementLoaderObj = null;
+                    LoaderObject arrayElementLoaderObj = null;
                     if (currentLoaderObject.LoaderObjects.ExistsLookup(arrayUnderArrayOfContainerLookups[arrayElementIndex]))
                     {
-                        ArrayElementLoaderObj = currentLoaderObject.LoaderObjects.GetItemByLookup(arrayUnderArrayOfContainerLookups[arrayElementIndex]);
+                        arrayElementLoaderObj = currentLoaderObject.LoaderObjects.GetItemByLookup(arrayUnderArrayOfContainerLookups[arrayElementIndex]);
                     }
                     // A lookup collected from one element may be missing in another, or may name a
                     // non-array there. Both cases are skipped so that only real arrays recurse.
-                    if(ArrayElementLoaderObj == null || ArrayElementLoaderObj.PropertyObject.Type.ValueType != PropertyValueTypes.PropValType_Array)
+                    if(arrayElementLoaderObj == null || arrayElementLoaderObj.PropertyObject.Type.ValueType != PropertyValueTypes.PropValType_Array)
                     {
                         continue;
                     }
                     PropertyLoaderObjectData childPropertyLoaderObjectData = new PropertyLoaderObjectData(arrayPropertyLoaderObjectData);
-                    childPropertyLoaderObjectData.LoaderObject = ArrayElementLoaderObj;
+                    childPropertyLoaderObjectData.LoaderObject = arrayElementLoaderObj;
                     // The element index is appended with no dot, so "Parent" becomes "Parent[0]".
                     // Array elements are addressed by brackets, not by a sub-property separator.
                     childPropertyLoaderObjectData.ParentPropertyLookupVal += currentLoaderObject.LookupString;
@@ -1463,12 +1463,12 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                     // own name and its dot. For example, "Inner.Arr" with the loader object "Arr"
                     // gives 9 - (3 + 1) = 5 characters, so the prefix is "Inner". The parent then
                     // becomes "Parent[0].Inner".
-                    if (arrayUnderArrayOfContainerLookups[arrayElementIndex].Length > (ArrayElementLoaderObj.LookupString.Length + 1))
+                    if (arrayUnderArrayOfContainerLookups[arrayElementIndex].Length > (arrayElementLoaderObj.LookupString.Length + 1))
                     {
                         // Substring keeps only the leading path part. The array's own name is
                         // added later by GetContentForPropertyLoaderObjectData through the loader
                         // object's lookup.
-                        childPropertyLoaderObjectData.ParentPropertyLookupVal = childPropertyLoaderObjectData.ParentPropertyLookupVal + "." + arrayUnderArrayOfContainerLookups[arrayElementIndex].Substring(0, arrayUnderArrayOfContainerLookups[arrayElementIndex].Length - (ArrayElementLoaderObj.LookupString.Length + 1));
+                        childPropertyLoaderObjectData.ParentPropertyLookupVal = childPropertyLoaderObjectData.ParentPropertyLookupVal + "." + arrayUnderArrayOfContainerLookups[arrayElementIndex].Substring(0, arrayUnderArrayOfContainerLookups[arrayElementIndex].Length - (arrayElementLoaderObj.LookupString.Length + 1));
                     }
                     var arrayLinkedList = GetContentForPropertyLoaderObjectData(childPropertyLoaderObjectData);
                     AppendLinkedList(content, arrayLinkedList);
