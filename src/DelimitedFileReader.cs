@@ -196,7 +196,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                             // the delimiter, which may itself be white space such as a tab.
                             string whiteSpace = new string(line[i], 1);
                             int j = i + 1;
-                            char processchar = ' ';
+                            char charAfterWhiteSpace = ' ';
                             for (; j < lineLength; j++)
                             {
                                 if (char.IsWhiteSpace(line[j]) && line[j] != Delimiter)
@@ -205,14 +205,14 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                                 }
                                 else
                                 {
-                                    processchar = line[j];
+                                    charAfterWhiteSpace = line[j];
                                     break;
                                 }
                             }
 
                             // If the run reaches the end of the line, j equals lineLength and the
                             // blanks are dropped as trailing.
-                            if (processchar != Delimiter && j != lineLength)
+                            if (charAfterWhiteSpace != Delimiter && j != lineLength)
                             {
                                 cellValue.Append(whiteSpace);
                             }

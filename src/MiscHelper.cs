@@ -111,27 +111,27 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
             {
                 if (sb == null)
                     sb = new StringBuilder();
-                char pchNextChar = (char)nextChar;
+                char currentChar = (char)nextChar;
                 int nextPeek = stream.Peek();
                 // A carriage return followed by a line feed counts as one ending, so the line feed
                 // is consumed here and not read as an empty line.
-                if ((pchNextChar == '\r') && (nextPeek != -1) && (nextPeek == (ushort)10))
+                if ((currentChar == '\r') && (nextPeek != -1) && (nextPeek == (ushort)10))
                 {
                     stream.Read();
                     endOfLineRepresentation = "\r\n";
                     break;
                 }
-                if (pchNextChar == '\n')
+                if (currentChar == '\n')
                 {
                     endOfLineRepresentation = "\n";
                     break;
                 }
-                if (pchNextChar == '\r')
+                if (currentChar == '\r')
                 {
                     endOfLineRepresentation = "\r";
                     break;
                 }
-                sb.Append(pchNextChar);
+                sb.Append(currentChar);
             }
             return (sb != null ? sb.ToString() : null) ?? null;
         }

@@ -137,47 +137,47 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 return;
 
 
-            int copenBraces = propertyLookupName.IndexOf('{');
+            int openBraceIndex = propertyLookupName.IndexOf('{');
 
             // Name of the property.
-            if (copenBraces != -1)
+            if (openBraceIndex != -1)
             {
-                propertyLookupName = propertyLookupName.Substring(0, copenBraces);
+                propertyLookupName = propertyLookupName.Substring(0, openBraceIndex);
                 propertyLookupName = propertyLookupName.Trim();
             }
 
             // Check to see if we have a proper property lookup string.
-            if (copenBraces != -1)
+            if (openBraceIndex != -1)
             {
                 // Property type and array bounds
-                int cCloseBraces = lookup.LastIndexOf('}');
-                if (cCloseBraces == -1)
+                int closeBraceIndex = lookup.LastIndexOf('}');
+                if (closeBraceIndex == -1)
                 {
                     var message = ErrorStringHelper.GetErrorDescription(engine, "CLOSE_BRACES_NOT_PRESENT", 
                         Convert.ToString(colNum, CultureInfo.InvariantCulture));
                     throw new System.IO.InvalidDataException(message);
                 }
 
-                var typeAndBounds = lookup.Substring(copenBraces + 1, cCloseBraces - copenBraces - 1);
-                int copenBracket = typeAndBounds.IndexOf('[');
-                if (copenBracket == -1)
+                var typeAndBounds = lookup.Substring(openBraceIndex + 1, closeBraceIndex - openBraceIndex - 1);
+                int openBracketIndex = typeAndBounds.IndexOf('[');
+                if (openBracketIndex == -1)
                 {
                     typeName = typeAndBounds.Trim();
                 }
                 else
                 {
-                    typeName = typeAndBounds.Substring(0, copenBracket);
+                    typeName = typeAndBounds.Substring(0, openBracketIndex);
                     typeName = typeName.Trim();
-                    int cdotdot = typeAndBounds.IndexOf("..", StringComparison.InvariantCultureIgnoreCase);
-                    if (cdotdot == -1)
+                    int boundsDelimiterIndex = typeAndBounds.IndexOf("..", StringComparison.InvariantCultureIgnoreCase);
+                    if (boundsDelimiterIndex == -1)
                     {
                         string message = ErrorStringHelper.GetErrorDescription(engine, "ARRAY_BOUND_DELIMITER_NOT_PRESENT",
                             Convert.ToString(colNum, CultureInfo.InvariantCulture));
                         throw new System.IO.InvalidDataException(message);
                     }
-                    lowerBound = typeAndBounds.Substring(copenBracket, cdotdot - copenBracket);
+                    lowerBound = typeAndBounds.Substring(openBracketIndex, boundsDelimiterIndex - openBracketIndex);
                     lowerBound = lowerBound.Trim();
-                    upperBound = typeAndBounds.Substring(cdotdot + 2);
+                    upperBound = typeAndBounds.Substring(boundsDelimiterIndex + 2);
                     upperBound = upperBound.Trim();
                 }
             }
