@@ -37,7 +37,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
             mEngine = engine;
             if (!File.Exists(path))
             {
-                string errorDescription = ErrorStringHelper.GetErrorDescription(engine, "FILE_NOT_EXISTS", new object[] { path });
+                string errorDescription = ErrorStringHelper.GetErrorDescription(engine, "FILE_NOT_EXISTS", path);
                 throw new FileNotFoundException(errorDescription);
             }
 
@@ -102,7 +102,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
 
                     // Reaching end of file with a quote still open is a format error; the message
                     // carries the partial cell text and its one-based cell number.
-                    string exceptionDescription = ErrorStringHelper.GetErrorDescription(mEngine, "NOT_ENDED_WITH_DOUBLE_QUOTE", new object[] { cellValueInProcess, Convert.ToString(retValue.Count, CultureInfo.CurrentCulture) });
+                    string exceptionDescription = ErrorStringHelper.GetErrorDescription(mEngine, "NOT_ENDED_WITH_DOUBLE_QUOTE", cellValueInProcess, Convert.ToString(retValue.Count, CultureInfo.CurrentCulture));
                     throw new InvalidDataException(exceptionDescription);
                 }
 
@@ -166,7 +166,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                         {
                             // A quote after unquoted text has started in the cell is rejected
                             // rather than kept literally.
-                            throw new InvalidDataException(ErrorStringHelper.GetErrorDescription(mEngine, "DOUBLE_QUOTE_IN_CELL", new object[] { Convert.ToString(retValue.Count + 1, CultureInfo.CurrentCulture) }));
+                            throw new InvalidDataException(ErrorStringHelper.GetErrorDescription(mEngine, "DOUBLE_QUOTE_IN_CELL", Convert.ToString(retValue.Count + 1, CultureInfo.CurrentCulture)));
                         }
                     }
                     else if (line[i] == Delimiter)
@@ -228,7 +228,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                         // after the closing quote are allowed.
                         if (mCellStartedWithEscapeChar && !mInQuote)
                         {
-                            throw new InvalidDataException(ErrorStringHelper.GetErrorDescription(mEngine, "DOUBLE_QUOTE_NOT_ESCAPED", new object[] { Convert.ToString(retValue.Count + 1, CultureInfo.CurrentCulture) }));
+                            throw new InvalidDataException(ErrorStringHelper.GetErrorDescription(mEngine, "DOUBLE_QUOTE_NOT_ESCAPED", Convert.ToString(retValue.Count + 1, CultureInfo.CurrentCulture)));
                         }
 
                         cellValue.Append(line[i]);

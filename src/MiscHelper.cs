@@ -115,7 +115,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 int nextPeek = stream.Peek();
                 // A carriage return followed by a line feed counts as one ending, so the line feed
                 // is consumed here and not read as an empty line.
-                if ((currentChar == '\r') && (nextPeek != -1) && (nextPeek == (ushort)10))
+                if ((currentChar == '\r') && (nextPeek != -1) && (nextPeek == '\n'))
                 {
                     stream.Read();
                     endOfLineRepresentation = "\r\n";
@@ -133,14 +133,14 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 }
                 sb.Append(currentChar);
             }
-            return (sb != null ? sb.ToString() : null) ?? null;
+            return sb?.ToString();
         }
 
         /// <summary>
         /// Append the list to the linked list
         /// </summary>
-        public static void Append(this LinkedList<System.Collections.Generic.List<CellData>> list, 
-            LinkedList<System.Collections.Generic.List<CellData>> listToAppend)
+        public static void Append(this LinkedList<List<CellData>> list, 
+            LinkedList<List<CellData>> listToAppend)
         {
             // The same list instances are added, not copies, so both linked lists share them.
             foreach (var data in listToAppend)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using NationalInstruments;
 using NationalInstruments.TestStand.Interop.API;
 using System.Globalization;
 
@@ -30,8 +29,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
             // This has to be set before any row is built. The column header and every property
             // name depend on whether aliases go in their own column.
             mPluginOptions.UseAliasNameColumn = ExportDataHelper.DoesEntireIntermediateStructureHasAliasName(mSequenceFileLoader);
-            var dataToInsertInFile = GetContentForPropertyLoaderGroups();
-            return dataToInsertInFile;
+            return GetContentForPropertyLoaderGroups();
         }
 
         /// <summary>
@@ -232,10 +230,8 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                     }
                     break;
                 case PropertyValueTypes.PropValType_Container:
-                    LinkedList<List<CellData>> containerData = new LinkedList<List<CellData>>();
-
                     //For flattening the property loader file, for all other options PropertyContainer content is exported in ContentForPropertyLoaderObjectData for Array of type Container as well
-                    containerData = GetContentForContainerType(propertyLoaderObjectData);
+                    LinkedList<List<CellData>> containerData = GetContentForContainerType(propertyLoaderObjectData);
 
                     for (int currentLoaderObjIndex = 0; currentLoaderObjIndex < numLoaderObjects; currentLoaderObjIndex++)
                     {
@@ -294,7 +290,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                     AppendLinkedList(propertyLoaderObjectLinkedList, containerData);
                     break;
                 case PropertyValueTypes.PropValType_Array:
-                    NationalInstruments.TestStand.Interop.API.PropertyValueTypes elementType = propertyObject.Type.ElementType.ValueType;
+                    PropertyValueTypes elementType = propertyObject.Type.ElementType.ValueType;
                     LinkedList<List<CellData>> arrayData = new LinkedList<List<CellData>>();
                     // The parent lookup is kept before the element handlers run, because in the
                     // non-flattened mode they overwrite it on the shared data object.
@@ -1528,8 +1524,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 // plain string or number cell.
                 valueString = "\"" + valueString + "\"";
             }
-            CellData enumPropertyValueCellData = new CellData(valueString, valueType);
-            return enumPropertyValueCellData;
+            return new CellData(valueString, valueType);
         }
 
         /// <summary>
