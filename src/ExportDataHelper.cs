@@ -24,11 +24,11 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
             string errorLocation = "";
             if (propertyLoaderObjectData.Category == Category.StationGlobal) //Station Global
             {
-                errorLocation = "StationGlobals";
+                errorLocation = FileFormatConstants.StationGlobalsCategoryName;
             }
             else if (propertyLoaderObjectData.Category == Category.FileGlobal) //File Global
             {
-                errorLocation = "FileGlobals";
+                errorLocation = FileFormatConstants.FileGlobalsCategoryName;
             }
             else if (propertyLoaderObjectData.Category == Category.SequenceFileAttribute)//Seq File Attribute
             {
@@ -59,11 +59,11 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 // such as "Sequence[\"S\"].[\"Step\"]".
                 string stepGroup = "";
                 if (propertyLoaderObjectData.StepLoader.Step.StepGroup == StepGroups.StepGroup_Setup)
-                    stepGroup = "Setup";
+                    stepGroup = FileFormatConstants.SetupStepGroup;
                 else if (propertyLoaderObjectData.StepLoader.Step.StepGroup == StepGroups.StepGroup_Main)
-                    stepGroup = "Main";
+                    stepGroup = FileFormatConstants.MainStepGroup;
                 else if (propertyLoaderObjectData.StepLoader.Step.StepGroup == StepGroups.StepGroup_Cleanup)
-                    stepGroup = "Cleanup";
+                    stepGroup = FileFormatConstants.CleanupStepGroup;
 
                 errorLocation = string.Format("{0}.{1}[\"{2}\"]", errorLocation, stepGroup, propertyLoaderObjectData.StepLoader.Step.Name);
             }
@@ -112,11 +112,11 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
             string seqLocation = "";
             if (propertyLoaderCategory == Category.StationGlobal) //Station Global
             {
-                seqLocation = "StationGlobals";
+                seqLocation = FileFormatConstants.StationGlobalsCategoryName;
             }
             else if (propertyLoaderCategory == Category.FileGlobal) //File Global
             {
-                seqLocation = "FileGlobals";
+                seqLocation = FileFormatConstants.FileGlobalsCategoryName;
             }
             else if (propertyLoaderCategory == Category.SequenceFileAttribute)//Seq File Attribute
             {
@@ -146,11 +146,11 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 seqLocation = string.Format("Sequence[\"{0}\"]", sequenceLoader.Sequence.Name);
                 string stepGroup = "";
                 if (stepLoader.Step.StepGroup == StepGroups.StepGroup_Setup)
-                    stepGroup = "Setup";
+                    stepGroup = FileFormatConstants.SetupStepGroup;
                 else if (stepLoader.Step.StepGroup == StepGroups.StepGroup_Main)
-                    stepGroup = "Main";
+                    stepGroup = FileFormatConstants.MainStepGroup;
                 else if (stepLoader.Step.StepGroup == StepGroups.StepGroup_Cleanup)
-                    stepGroup = "Cleanup";
+                    stepGroup = FileFormatConstants.CleanupStepGroup;
 
                 seqLocation = string.Format("{0}.{1}[\"{2}\"]", seqLocation, stepGroup, stepLoader.Step.Name);
             }

@@ -93,7 +93,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 PropertyLoaderGroup propertyLoaderGroup = this.mSequenceFileLoader.PropertyLoaderGroups[propertyLoaderGroupIndex];
 
                 //Sequence Attributes must not be in the global group
-                if (MiscUtil.StringEqualsIgnoreCase(propertyLoaderGroup.Name, "GlobalProperties"))
+                if (MiscUtil.StringEqualsIgnoreCase(propertyLoaderGroup.Name, FileFormatConstants.GlobalPropertiesGroupName))
                 {
                     int sequenceLoaderCount = propertyLoaderGroup.SequenceLoaders.Count;
                     for (int sequenceLoaderIndex = 0; sequenceLoaderIndex < sequenceLoaderCount; sequenceLoaderIndex++)

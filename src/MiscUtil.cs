@@ -91,29 +91,29 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                     {
                         case PropertyRepresentations.PropRepresentation_Double:
                         case PropertyRepresentations.PropRepresentation_SByte:
-                            typeName = "Number";
+                            typeName = FileFormatConstants.NumericTypeName;
                             break;
 
                         case PropertyRepresentations.PropRepresentation_SLongLong:
-                            typeName = "Number {Signed 64-bit Integer}";
+                            typeName = FileFormatConstants.NumericSigned64TypeName;
                             break;
 
                         case PropertyRepresentations.PropRepresentation_ULongLong:
-                            typeName = "Number {Unsigned 64-bit Integer}";
+                            typeName = FileFormatConstants.NumericUnsigned64TypeName;
                             break;
                     }
                 }
                 else if (valueType == PropertyValueTypes.PropValType_String)
                 {
-                    typeName = "String";
+                    typeName = FileFormatConstants.StringTypeName;
                 }
                 else if (valueType == PropertyValueTypes.PropValType_Boolean)
                 {
-                    typeName = "Boolean";
+                    typeName = FileFormatConstants.BooleanTypeName;
                 }
                 else if (valueType == PropertyValueTypes.PropValType_Container)
                 {
-                    typeName = "Container";
+                    typeName = FileFormatConstants.ContainerTypeName;
                 }
             }
             return typeName;

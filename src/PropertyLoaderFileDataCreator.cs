@@ -673,7 +673,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 }
                 // "{ContainerValues}" marks the second row as values, and it sits in the name
                 // column.
-                containerValueRow.Add(new CellData("{ContainerValues}", CellDataType.String));
+                containerValueRow.Add(new CellData(FileFormatConstants.ContainerValues, CellDataType.String));
                 for (int childObjIndex = 0; childObjIndex < numChildLoaderObjects; childObjIndex++)
                 {
                     var childLoaderObject = propertyLoaderObjectData.LoaderObject.LoaderObjects[childObjIndex];
@@ -1615,23 +1615,23 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
             switch (mCurrentCategory)
             {
                 case Category.StationGlobal:
-                    categoryVal = "{StationGlobals}";
+                    categoryVal = FileFormatConstants.StationGlobalCategoryPrefix;
                     break;
                 case Category.FileGlobal:
-                    categoryVal = "{FileGlobals}";
+                    categoryVal = FileFormatConstants.FileGlobalCategoryPrefix;
                     break;
                 case Category.Local:
-                    categoryVal = "{Locals}";
+                    categoryVal = FileFormatConstants.SequenceLocalCategoryPrefix;
                     break;
                 case Category.Parameter:
-                    categoryVal = "{Parameters}";
+                    categoryVal = FileFormatConstants.SequenceParameterCategoryPrefix;
                     break;
                 case Category.Step:
                     categoryVal = mCurrentStepLoader.UniqueStepId;
                     break;
                 case Category.SequenceFileAttribute:
                 case Category.SequenceAttribute:
-                    categoryVal = "{Attributes}";
+                    categoryVal = FileFormatConstants.AttributePrefix;
                     break;
             }
             return categoryVal;
@@ -1645,21 +1645,21 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
             List<CellData> colHeaderRow = new List<CellData>();
             if (mAddSequenceInformation)
             {
-                colHeaderRow.Add(new CellData("<Sequence>", CellDataType.String));
+                colHeaderRow.Add(new CellData(FileFormatConstants.SequenceColHeader, CellDataType.String));
             }
             if (mAddCategoryInformation)
             {
-                colHeaderRow.Add(new CellData("<Category>", CellDataType.String));
+                colHeaderRow.Add(new CellData(FileFormatConstants.CategoryColHeader, CellDataType.String));
             }
             if (!mPluginOptions.UseAliasNameColumn)
             {
-                colHeaderRow.Add(new CellData("<PropertyLookup>", CellDataType.String));
+                colHeaderRow.Add(new CellData(FileFormatConstants.PropertyLookupColHeader, CellDataType.String));
             }
             else
             {
-                colHeaderRow.Add(new CellData("<AliasName>", CellDataType.String));
+                colHeaderRow.Add(new CellData(FileFormatConstants.AliasNameColHeader, CellDataType.String));
             }
-            colHeaderRow.Add(new CellData("<Value>", CellDataType.String));
+            colHeaderRow.Add(new CellData(FileFormatConstants.ValueColHeader, CellDataType.String));
 
             return colHeaderRow;
         }
