@@ -631,8 +631,8 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                     val = val + " {" + MiscUtil.GetTypeName(loaderObjectProperty) + "}";
                 }
                 containerRow.Add(new CellData(val, CellDataType.String));
-                // The loops at 538 and 577 filter the same way in the same order, so each value
-                // lines up under its name.
+                // This loop and the value loop below filter the same way in the same order, so each
+                // value lines up under its name.
                 for (int childObjIndex = 0; childObjIndex < numChildLoaderObjects; childObjIndex++)
                 {
                     var childLoaderObject = propertyLoaderObjectData.LoaderObject.LoaderObjects[childObjIndex];
