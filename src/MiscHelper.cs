@@ -115,7 +115,7 @@ namespace NationalInstruments.TestStand.PropertyLoader.Utility
                 int nextPeek = stream.Peek();
                 // A carriage return followed by a line feed counts as one ending, so the line feed
                 // is consumed here and not read as an empty line.
-                if ((currentChar == '\r') && (nextPeek != -1) && (nextPeek == '\n'))
+                if (currentChar == '\r' && nextPeek == '\n')
                 {
                     stream.Read();
                     endOfLineRepresentation = "\r\n";
